@@ -61,7 +61,7 @@ namespace OIL_PPC
             
 					foreach (string r in rows) 
 					{
-						string[] items = r.Split(delimiter.ToCharArray());
+						string[] items = r.TrimEnd('\r').Split(delimiter.ToCharArray());
 						ds.Tables[TableName].Rows.Add((object[]) items);
 					}
 				sr.Close();

@@ -17,9 +17,9 @@ namespace OIL_PPC
 		private CultureInfo culture;
 		string AppFolder;
 		string WhIdentification;
-		string path;
+		protected string path;
 		string path2;
-		FileInfo fi1;
+		protected FileInfo fi1;
 		private bool LoadWarehouse;
 		private DataSet ds;
 		private DataTableCollection dt;
@@ -34,7 +34,7 @@ namespace OIL_PPC
 		private Label label1;
 		private Label label2;
 		private Label label4;
-		private Label label5;
+		protected Label label5;
 		string currDSep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 		string LUBR_TP = "";
 		string LUBR_ID = "";
@@ -44,9 +44,9 @@ namespace OIL_PPC
 		public Inventory_edit(string CultureID, string whid)
 		{
 			InitializeComponent();
-			AppFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-			path = AppFolder + @"\DATA_out\inventory.txt";
-			path2 = AppFolder + @"\DATA_IN\warehouse.txt";
+			AppFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+			path = AppFolder + @"/DATA_out/inventory.txt";
+			path2 = AppFolder + @"/DATA_in/warehouse.txt";
 			WhIdentification = whid;
 			fi1 = new FileInfo(path);
 			culture = CultureInfo.CreateSpecificCulture(CultureID);

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Main;
 using OIL_PPC;
 using System.Resources;
 using System.Globalization;
@@ -335,8 +334,8 @@ namespace OIL_PPC
             // Required for Windows Form Designer support
             //
             InitializeComponent();
-            AppFolder = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            path2 = AppFolder + "\\DATA_IN\\additives.txt";
+            AppFolder = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            path2 = AppFolder + "/DATA_in/additives.txt";
 
             culture = CultureInfo.CreateSpecificCulture(CultureID);
             adjustCulture();
@@ -356,7 +355,7 @@ namespace OIL_PPC
                 _REMARK = REMARK;
 
                 comboBox1.Text = _REMARK;
-                DataSet dsetREMARKS = Main.TextToDataSet.Convert(AppFolder + "\\DATA_IN\\remarks.txt","remarks","\t");
+                DataSet dsetREMARKS = Main.TextToDataSet.Convert(AppFolder + "/DATA_in/remarks.txt","remarks","\t");
                 DataTableCollection dtblcREMARKS = dsetREMARKS.Tables;
                 foreach (DataRow dr in dtblcREMARKS["remarks"].Select("LUB = '1'", "DSC asc"))
                 {
@@ -412,7 +411,7 @@ namespace OIL_PPC
         private void adjustCulture()
         {
 
-            ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+            ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
             labelAdd1ID.Text = resMan.GetString("id_aditiva_1", culture);
             labelAdd1Qnty.Text = resMan.GetString("mnozstvo", culture);
             labelAdd2ID.Text = resMan.GetString("id_aditiva_2", culture);
@@ -471,7 +470,7 @@ namespace OIL_PPC
                 else
                 {
                     labelAdd1ID.ForeColor = System.Drawing.Color.Red;
-                    ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+                    ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
                     if (button3.Capture) Close();
 
                     base.SelectNextControl(textBoxAdd1Qnty, false, true, true, true);
@@ -504,7 +503,7 @@ namespace OIL_PPC
                 if (button3.Capture) Close();
 
                 labelAdd1Qnty.ForeColor = System.Drawing.Color.Red;
-                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
                 base.SelectNextControl(textBoxAdd2ID, false, true, true, true);
                 label1.Text = resMan.GetString("err_2", culture);
             }
@@ -556,7 +555,7 @@ namespace OIL_PPC
                 else
                 {
                     labelAdd2ID.ForeColor = System.Drawing.Color.Red;
-                    ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+                    ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
                     if (button3.Capture) Close();
 
                     base.SelectNextControl(textBoxAdd2Qnty, false, true, true, true);
@@ -588,7 +587,7 @@ namespace OIL_PPC
                 if (button3.Capture) Close();
 
                 labelAdd2Qnty.ForeColor = System.Drawing.Color.Red;
-                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
                 base.SelectNextControl(textBoxWater, false, true, true, true);
                 label1.Text = resMan.GetString("err_2", culture);
             }
@@ -726,7 +725,7 @@ namespace OIL_PPC
                 if (button3.Capture) Close();
 
                 labelWater.ForeColor = System.Drawing.Color.Red;
-                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main.Main).Assembly);
+                ResourceManager resMan = new ResourceManager("OIL_PPC.OIL", typeof(Main).Assembly);
                 base.SelectNextControl(button2, false, true, true, true);
                 label1.Text = resMan.GetString("err_2", culture);
             }

@@ -83,7 +83,7 @@ namespace OIL_PPC
 				string[] chunks = FileAsString.Split("\n".ToCharArray());
 				foreach(string chunk in chunks)
 				{
-				  string[] values = chunk.Split(delimiter.ToCharArray()); 
+				  string[] values = chunk.TrimEnd('\r').Split(delimiter.ToCharArray()); 
 				  set.Tables[TableName].Rows.Add((object[]) ( values)); 
 				} 
 				sr.Close();
@@ -96,8 +96,8 @@ namespace OIL_PPC
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			AppFolder = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-			path = AppFolder +"\\DATA_OUT\\lubrication.txt";
+			AppFolder = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+			path = AppFolder +"/DATA_out/lubrication.txt";
 			fi1 = new FileInfo(path);
 			this.culture = CultureInfo.CreateSpecificCulture(CultureID);
 			adjustCulture();	

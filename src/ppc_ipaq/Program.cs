@@ -7,7 +7,9 @@ namespace OIL_PPC
 		[MTAThread]
 		private static void Main()
 		{
-			Application.Run(new Main());
+			Main main = new Main();
+			if (!main.IsDisposed)
+				Application.Run(main);
 		}
 	}
 }

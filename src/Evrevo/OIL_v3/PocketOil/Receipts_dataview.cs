@@ -123,8 +123,8 @@ namespace OIL_PPC
 			InitializeComponent();
 			WhIdentification = whid;
 
-			this.AppFolder = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase); 
-			this.path = this.AppFolder+"\\DATA_OUT\\receipt.txt";
+			this.AppFolder = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location); 
+			this.path = this.AppFolder+"/DATA_out/receipt.txt";
 			fi1 = new System.IO.FileInfo(path);		
 			
 			culture = CultureInfo.CreateSpecificCulture(CultureID);
@@ -336,7 +336,7 @@ public class TextToDataSet2
 			// for each of the rows in the array, split these rows on the delimiter given by the calling code / method
 			foreach(string row in rows)
 			{					
-				string [] items = row.Split(delimiter.ToCharArray());
+				string [] items = row.TrimEnd('\r').Split(delimiter.ToCharArray());
 				ds.Tables[TableName].Rows.Add(items);	
 			}
 			streamIn.Close();
