@@ -49,8 +49,8 @@ namespace PocketOil.Tests
 
 		public static string[] Rows(string file)
 		{
-			string text = File.ReadAllText(PathOf(file), Encoding.Unicode);
-			return text.Split(new[] { "\r\n" }, StringSplitOptions.None).Take(text.Split(new[] { "\r\n" }, StringSplitOptions.None).Length - 1).ToArray();
+			string[] rows = File.ReadAllText(PathOf(file), Encoding.Unicode).Split(new[] { "\r\n" }, StringSplitOptions.None);
+			return rows.Take(rows.Length - 1).ToArray();
 		}
 
 		public static string[] Fields(string row)
