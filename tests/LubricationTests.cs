@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using OIL_PPC;
 using Xunit;
@@ -95,6 +96,36 @@ namespace PocketOil.Tests
 			}
 			Assert.Equal(rows[1].Split('\t'), shown);
 			Assert.Equal(new[] { rows[0], rows[2] }, Ui.Rows("DATA_out/lubrication.txt"));
+		}
+
+		[Fact]
+		public void EveryGridDeletesTheRowTheUserSelectedAfterAHeaderClickOnTheLastLine()
+		{
+			Ui.Fresh();
+			foreach (Tuple<string, int, Func<Form>> grid in new[] {
+				Tuple.Create("lubrication", 25, (Func<Form>)(() => new Lbplans_rows_dataview("en-US"))),
+				Tuple.Create("receipt", 11, (Func<Form>)(() => new Receipts_dataview("en-US", "3"))),
+				Tuple.Create("labtest", 19, (Func<Form>)(() => new Labtests_dataview("en-US"))) })
+			{
+				string file = "DATA_out/" + grid.Item1 + ".txt";
+				string[] rows = new[] { 3, 1, 2 }.Select(i => string.Join("\t", Enumerable.Range(0, grid.Item2).Select(c => "r" + i + "c" + c))).ToArray();
+				Ui.Append(file, rows);
+				object selected;
+				using (Form view = grid.Item3())
+				{
+					view.Show();
+					DataGrid dataGrid = Ui.Get<DataGrid>(view, "dataGrid1");
+					MouseEventArgs header = new MouseEventArgs(MouseButtons.Left, 1, 10, Enumerable.Range(0, 60).First(y => dataGrid.HitTest(10, y).Type == DataGrid.HitTestType.ColumnHeader), 0);
+					typeof(DataGrid).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dataGrid, new object[] { header });
+					typeof(DataGrid).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dataGrid, new object[] { header });
+					dataGrid.CurrentRowIndex = 3;
+					selected = dataGrid[dataGrid.CurrentRowIndex, 0];
+					Ui.Answer(DialogResult.Yes);
+					Ui.Call(view, "button1_Click");
+				}
+				Assert.Equal("r2c0", selected);
+				Assert.Equal(rows.Take(2), Ui.Rows(file));
+			}
 		}
 	}
 }

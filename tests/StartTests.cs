@@ -46,11 +46,14 @@ namespace PocketOil.Tests
 		public void LoginRefusesAWrongPasswordAndAcceptsTheRightOne()
 		{
 			Users();
-			string last = null, error = null;
+			string last = null, empty = null, error = null;
 			bool stays = false;
 			Ui.OnNext<Login>(login =>
 			{
 				last = Ui.Get<TextBox>(login, "textBox1").Text;
+				Ui.Get<TextBox>(login, "textBox1").Text = "";
+				Ui.Call(login, "button1_Click");
+				empty = Ui.Get<Label>(login, "label1").Text;
 				Ui.Get<TextBox>(login, "textBox1").Text = "eva";
 				Ui.Get<TextBox>(login, "textBox2").Text = "secret";
 				Ui.Call(login, "button1_Click");
@@ -62,7 +65,8 @@ namespace PocketOil.Tests
 			using (Main main = new Main())
 			{
 				Assert.Equal("jan", last);
-				Assert.Equal("Wrong user or password", error);
+				Assert.Equal("Nesprávný uživatel nebo heslo", empty);
+				Assert.Equal(empty, error);
 				Assert.True(stays);
 				Assert.True(main.Visible);
 				Assert.Equal("lastloguserid=eva", Ini()[2]);
@@ -83,19 +87,22 @@ namespace PocketOil.Tests
 		{
 			Ui.Fresh();
 			bool about = false;
-			string language = null, label = null;
+			string language = null, label = null, english = null;
 			Ui.OnNext<Main>(main =>
 			{
 				Ui.Call(main, "menuItem2_Click");
 				language = Ini()[0];
 				label = Ui.Get<Button>(main, "button3").Text;
+				Ui.Call(main, "menuItem4_Click");
+				english = Ui.Get<Button>(main, "button3").Text;
 				Ui.OnNext<About_app>(f => { about = f.Visible; Ui.Call(f, "button1_Click"); });
 				Ui.Call(main, "menuItem6_Click");
 				Ui.Call(main, "button4_Click");
 			});
 			RunProgram();
 			Assert.Equal("language=en-IE", language);
-			Assert.Equal("Warehouse", label);
+			Assert.Equal("Sklad", label);
+			Assert.Equal("Warehouse", english);
 			Assert.True(about);
 		}
 

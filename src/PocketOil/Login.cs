@@ -48,7 +48,7 @@ namespace OIL_PPC
 			DataSet ds = Main.TextToDataSet.Convert(path, "users", "\t");
 			foreach (DataRow drow in ds.Tables["users"].Select("USERID = '" + textBox1.Text.Replace("'", "''") + "'"))
 			{
-				if (drow["PASSWORD"].ToString() == textBox2.Text)
+				if (textBox1.Text != "" && drow["PASSWORD"].ToString() == textBox2.Text)
 				{
 					UserId = textBox1.Text;
 					DialogResult = DialogResult.OK;

@@ -75,6 +75,7 @@ namespace OIL_PPC
 		{
 			dt = Read().Tables[0];
 			dt.Rows.RemoveAt(dt.Rows.Count - 1);
+			dt.DefaultView.AllowNew = false;
 			dataGrid1.DataSource = dt.DefaultView;
 			if (dt.Rows.Count > 0)
 			{
@@ -192,6 +193,8 @@ namespace OIL_PPC
 			dataGrid1.RowHeadersVisible = false;
 			dataGrid1.Size = new System.Drawing.Size(234, 190);
 			dataGrid1.TabIndex = 0;
+			dataGrid1.ReadOnly = true;
+			dataGrid1.AllowSorting = false;
 			dataGrid1.KeyDown += new KeyEventHandler(OnKeyDownHandler);
 			button1.Location = new System.Drawing.Point(82, 226);
 			button1.Name = "button1";

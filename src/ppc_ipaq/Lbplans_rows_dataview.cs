@@ -159,6 +159,8 @@ namespace OIL_PPC
 			this.dataGrid1.RowHeadersVisible = false;
 			this.dataGrid1.Size = new System.Drawing.Size(234, 190);
 			this.dataGrid1.TabIndex = 0;
+			this.dataGrid1.ReadOnly = true;
+			this.dataGrid1.AllowSorting = false;
 			this.dataGrid1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnKeyDownHandler);
 			// 
 			// button1
@@ -228,6 +230,7 @@ namespace OIL_PPC
 				dt = ds.Tables;
 				//odstranenie funkcneho riadku z datatable
 				dt["MyNewTable"].Rows.RemoveAt(dt["MyNewTable"].Rows.Count - 1);
+				dt["MyNewTable"].DefaultView.AllowNew = false;
 				dataGrid1.DataSource = dt["MyNewTable"].DefaultView;
 				if (ds.Tables[0].Rows.Count > 0)
 				{
@@ -273,6 +276,7 @@ namespace OIL_PPC
 					dt = ds.Tables;
 					//odstranenie funkcneho riadku z datatable
 					dt["MyNewTable"].Rows.RemoveAt(dt["MyNewTable"].Rows.Count - 1);
+					dt["MyNewTable"].DefaultView.AllowNew = false;
 					dataGrid1.DataSource = dt["MyNewTable"].DefaultView;
 					if (ds.Tables[0].Rows.Count > 0)
 					{

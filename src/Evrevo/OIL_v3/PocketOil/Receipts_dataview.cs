@@ -57,6 +57,8 @@ namespace OIL_PPC
             this.dataGrid1.RowHeadersVisible = false;
             this.dataGrid1.Size = new System.Drawing.Size(234, 190);
             this.dataGrid1.TabIndex = 0;
+            this.dataGrid1.ReadOnly = true;
+            this.dataGrid1.AllowSorting = false;
 			this.dataGrid1.KeyDown += new KeyEventHandler(OnKeyDownHandler);
 			// 
 			// label2
@@ -148,6 +150,7 @@ namespace OIL_PPC
 				ds = (System.Data.DataSet)TextToDataSet2.Convert(path, "MyNewTable", "\t");
 				dt = ds.Tables;
 				dt[0].Rows.RemoveAt(dt[0].Rows.Count-1);
+				dt[0].DefaultView.AllowNew = false;
 				dataGrid1.DataSource = dt[0].DefaultView;
 				
 				if (dt[0].Rows.Count>0)
@@ -265,6 +268,7 @@ namespace OIL_PPC
 					dt = ds.Tables;			
 					dt[0].Rows.RemoveAt(dt[0].Rows.Count-1);
 					
+					dt[0].DefaultView.AllowNew = false;
 					dataGrid1.DataSource = dt[0].DefaultView;
 					if (dt[0].Rows.Count>0)
 					{
