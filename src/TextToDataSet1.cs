@@ -57,6 +57,7 @@ namespace OIL_PPC
 				}
 
 				string str = sr.ReadToEnd();
+				sr.Close();
 					string[] rows = str.Split("\n".ToCharArray());
             
 					foreach (string r in rows) 
@@ -64,7 +65,6 @@ namespace OIL_PPC
 						string[] items = r.TrimEnd('\r').Split(delimiter.ToCharArray());
 						ds.Tables[TableName].Rows.Add((object[]) items);
 					}
-				sr.Close();
 			return ds;
 
 		}

@@ -74,6 +74,18 @@ namespace PocketOil.Tests
 		}
 
 		[Fact]
+		public void AdditivesOfAnEditedRowKeepItsRemarkAndDropAClearedAdditive()
+		{
+			Data();
+			Lbplans_rows_edit_additives d = new Lbplans_rows_edit_additives("en-US", "A1", "Biocide", "0.5", "L", "A2", "Antifoam", "1", "kg", "20", "5", "Leak found");
+			Ui.Type(d, "textBoxAdd1ID", "");
+			Ui.Type(d, "textBoxAdd2ID", "");
+			Ui.Call(d, "button2_Click");
+			Assert.Equal(new[] { "", "", "", "", "", "", "", "", "20", "Leak found" }, new[] { d._ADD1ID, d._ADD1DSC, d._ADD1QNTY, d._ADD1MU,
+				d._ADD2ID, d._ADD2DSC, d._ADD2QNTY, d._ADD2MU, d._WATERQNTY, d._REMARK });
+		}
+
+		[Fact]
 		public void DataviewShowsAndDeletesTheSelectedRow()
 		{
 			Data();

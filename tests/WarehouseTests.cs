@@ -45,8 +45,11 @@ namespace PocketOil.Tests
 			using (Inventory_edit either = new Inventory_edit("en-US", "3"))
 			{
 				Assert.Equal("Bad quantity", Count(either, "IT-1", "x"));
+				Ui.Call(either, "button1_Click");
 				Assert.Equal("", Count(either, "8580002", "7"));
 			}
+			Assert.Equal(2, Main.TextToDataSet.Convert(Ui.PathOf("DATA_in/warehouse.txt"), "warehouse", "\t").Tables[0].Rows.Count);
+			Ui.Append("DATA_in/warehouse.txt");
 			string[] rows = Ui.Rows("DATA_out/inventory.txt");
 			Assert.Equal(3, rows.Length);
 			Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Ui.Fields(rows[0])[0]);

@@ -113,12 +113,14 @@ namespace OIL_PPC {
 		{
 			Issues_edit datarecord = new Issues_edit(CultureIDD,WhIdentification);
 			datarecord.ShowDialog();
+			datarecord.Dispose();
 		}
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			Issues_dataview datarecord2 = new Issues_dataview(CultureIDD,WhIdentification);
 			datarecord2.ShowDialog();
+			datarecord2.Dispose();
 		}
 
 		private void OnKeyDownHandler (object sender, KeyEventArgs e)

@@ -46,12 +46,14 @@ namespace OIL_PPC {
 		{
 			Labtests_edit datarecord = new Labtests_edit(CultureIDD, LogUserID);
 			datarecord.ShowDialog();
+			datarecord.Dispose();
 		}
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			Labtests_dataview datarecord2 = new Labtests_dataview(CultureIDD);
 			datarecord2.ShowDialog();
+			datarecord2.Dispose();
 		}
 
 		private void OnKeyDownHandler (object sender, KeyEventArgs e)

@@ -155,7 +155,7 @@ namespace OIL_PPC
 		private void button1_Click(object sender, EventArgs e)
 		{
 
-			if (fi1.Exists)
+			if (fi1.Exists && ValidateAsInteger(textBox2.Text))
 			{
 				label1.Text = "";
 				StreamWriter sr = new StreamWriter(path, true, Encoding.Unicode);

@@ -17,6 +17,7 @@ namespace OIL_PPC
 			Labtests_view_info_additive frmT = new Labtests_view_info_additive(CultureIDD, row["ADDITID"].ToString(),
 				row["ADDITDSC"].ToString(), row["ADDITQNTY"].ToString(), row["ADDITMU"].ToString());
 			frmT.ShowDialog();
+			frmT.Dispose();
 		}
 	}
 }

@@ -86,7 +86,7 @@ namespace OIL_PPC
 
 		private void textBox1_LostFocus(object sender, EventArgs e)
 		{
-			if (button2.Capture) {Close();}
+			if (button2.Capture) {Close(); return;}
 			DataSet ds = Main.TextToDataSet.Convert(path2, "machines_mm", "\t");
 			DataRow[] rows = ds.Tables["machines_mm"].Select("BARCODEMM = '" + textBox1.Text.Replace("'", "''") + "'");
 			if (textBox1.Text == "" || rows.Length == 0)
@@ -126,7 +126,7 @@ namespace OIL_PPC
 
 		private void textBox2_LostFocus(object sender, EventArgs e)
 		{
-			if (button2.Capture) {Close();}
+			if (button2.Capture) {Close(); return;}
 			if (CheckQuantity())
 			{
 				SelectNextControl(textBox2, true, true, true, true);
@@ -148,6 +148,7 @@ namespace OIL_PPC
 				Clear();
 				SelectNextControl(button2, true, true, true, true);
 			}
+			additives.Dispose();
 		}
 
 		private void button2_Click(object sender, EventArgs e)

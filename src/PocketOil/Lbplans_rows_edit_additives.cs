@@ -354,13 +354,13 @@ namespace OIL_PPC
                 _WATERQNTY = WATERQNTY;
                 _REMARK = REMARK;
 
-                comboBox1.Text = _REMARK;
                 DataSet dsetREMARKS = Main.TextToDataSet.Convert(AppFolder + "/DATA_in/remarks.txt","remarks","\t");
                 DataTableCollection dtblcREMARKS = dsetREMARKS.Tables;
                 foreach (DataRow dr in dtblcREMARKS["remarks"].Select("LUB = '1'", "DSC asc"))
                 {
                     comboBox1.Items.Add(dr["DSC"].ToString());
                 }
+                comboBox1.Text = _REMARK;
 
                 textBoxAdd1ID.Text = _ADD1ID;
                 labelAdd1Dsc.Visible = false;
@@ -442,6 +442,7 @@ namespace OIL_PPC
                 textBoxAdd1ID.Enabled = false;
                 textBoxAdd1Qnty.Text = "";
                 labelAdd1MU.Text = "";
+                labelAdd1Dsc.Text = "";
                 labelAdd2ID.Visible = true;
                 textBoxAdd2ID.Visible = true;
                 base.SelectNextControl(textBoxAdd1ID, true, true, true, true);
@@ -524,6 +525,7 @@ namespace OIL_PPC
                 textBoxAdd2ID.Enabled = false;
                 textBoxAdd2Qnty.Text = "";
                 labelAdd2MU.Text = "";
+                labelAdd2Dsc.Text = "";
                 labelWater.Visible = true;
                 labelWaterMU.Visible = true;
                 textBoxWater.Visible = true;

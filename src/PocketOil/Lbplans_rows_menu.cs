@@ -16,11 +16,13 @@ namespace OIL_PPC
 			{
 				Lbplans_rows_edit datarecord = new Lbplans_rows_edit(CultureIDD, LogUserID);
 				datarecord.ShowDialog();
+				datarecord.Dispose();
 			}
 			else
 			{
 				Lbplans_rows_dataview datarecord2 = new Lbplans_rows_dataview(CultureIDD);
 				datarecord2.ShowDialog();
+				datarecord2.Dispose();
 			}
 		}
 	}

@@ -16,16 +16,19 @@ namespace OIL_PPC
 			{
 				Receipts_dataview datarecord = new Receipts_dataview(CultureIDD, WhIdentification);
 				datarecord.ShowDialog();
+				datarecord.Dispose();
 			}
 			else if (index == 1)
 			{
 				Issues_menu datarecord2 = new Issues_menu(CultureIDD, WhIdentification);
 				datarecord2.ShowDialog();
+				datarecord2.Dispose();
 			}
 			else
 			{
 				Inventory_edit datarecord3 = new Inventory_edit(CultureIDD, WhIdentification);
 				datarecord3.ShowDialog();
+				datarecord3.Dispose();
 			}
 		}
 	}

@@ -18,11 +18,13 @@ namespace OIL_PPC
 			{
 				Wastes_edit datarecord = new Wastes_edit(CultureIDD, LogUserID, RemarkMandatory);
 				datarecord.ShowDialog();
+				datarecord.Dispose();
 			}
 			else
 			{
 				Wastes_dataview datarecord2 = new Wastes_dataview(CultureIDD);
 				datarecord2.ShowDialog();
+				datarecord2.Dispose();
 			}
 		}
 	}

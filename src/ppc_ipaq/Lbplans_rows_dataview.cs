@@ -79,6 +79,7 @@ namespace OIL_PPC
 					}
 				}
 				string FileAsString = sr.ReadToEnd();
+				sr.Close();
 				//parse into chunks
 				string[] chunks = FileAsString.Split("\n".ToCharArray());
 				foreach(string chunk in chunks)
@@ -86,7 +87,6 @@ namespace OIL_PPC
 				  string[] values = chunk.TrimEnd('\r').Split(delimiter.ToCharArray()); 
 				  set.Tables[TableName].Rows.Add((object[]) ( values)); 
 				} 
-				sr.Close();
 				return set;
 			}
 		}
@@ -332,6 +332,7 @@ namespace OIL_PPC
 
 				Lbplans_rows_view f5 = new Lbplans_rows_view(file, p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11, p12, p13, p14, p15, p16, p17, p18, p19, p20, p21, p22, p23, p24.TrimEnd(new char[] {'\r', '\n'}));
 				f5.ShowDialog();
+				f5.Dispose();
 				dataGrid1.Focus();
 			}
 		}

@@ -196,6 +196,7 @@ namespace OIL_PPC
 				Receipts_view frmT = new Receipts_view(CultID, whid, RCDT, RCTM, RLUBR_TYP, RLUBR_ID,
 									RLUBR_DSC,RLUBR_EAN, RLUBR_ITEM, RLUBR_MJ,RLUBR_QTT, RCTYPEID, MyTag);
 				frmT.ShowDialog();
+				frmT.Dispose();
 				dataGrid1.Focus();
 			}
         }       
@@ -333,6 +334,7 @@ public class TextToDataSet2
 
 			// a string to hold the complete filecontents
 			string strFile = streamIn.ReadToEnd();
+			streamIn.Close();
 
 			// create an array of strings, splitting the filecontents on the newline
 			string [] rows = strFile.Split("\n".ToCharArray());
@@ -343,7 +345,6 @@ public class TextToDataSet2
 				string [] items = row.TrimEnd('\r').Split(delimiter.ToCharArray());
 				ds.Tables[TableName].Rows.Add(items);	
 			}
-			streamIn.Close();
 			return ds;
 		}
 	}

@@ -137,7 +137,8 @@ namespace OIL_PPC
 
 				string[] strArray;
 				string strAll = sr.ReadToEnd();
-				string[] strTmp = strAll.Split("\r\n".ToCharArray());
+				sr.Close();
+				string[] strTmp = strAll.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 				foreach (string strTmpRow in strTmp)
 				{
 					strArray = strTmpRow.Split(delimiter.ToCharArray());
@@ -793,18 +794,21 @@ namespace OIL_PPC
 		{
             Lbplans_rows_menu newFrm7 = new Lbplans_rows_menu(CultureID, LogUserId);
 			newFrm7.ShowDialog();	
+			newFrm7.Dispose();
 		}
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			Labtests_menu newFrm9 = new Labtests_menu(CultureID, LogUserId);
 			newFrm9.ShowDialog();	
+			newFrm9.Dispose();
 		}
 
 		private void button3_Click(object sender, System.EventArgs e)
 		{
             Warehouse_menu newFrm11 = new Warehouse_menu(CultureID, WhIdentification);
 			newFrm11.ShowDialog();	
+			newFrm11.Dispose();
 		}
 
 		private void button4_Click(object sender, System.EventArgs e)
@@ -816,12 +820,14 @@ namespace OIL_PPC
 		{
 			Wastes_menu newFrm14 = new Wastes_menu(CultureID, LogUserId, RemarkWasteMandatory);
 			newFrm14.ShowDialog();	
+			newFrm14.Dispose();
 		}
 
 		private void menuItem6_Click(object sender, System.EventArgs e)
 		{
 			About_app newFrm15 = new About_app(CultureID);
 			newFrm15.ShowDialog();	
+			newFrm15.Dispose();
 		}
 		private void OnKeyDownHandler(object sender, KeyEventArgs e)
 		{
@@ -831,16 +837,19 @@ namespace OIL_PPC
 				{
                     Lbplans_rows_menu newFrm7 = new Lbplans_rows_menu(CultureID, LogUserId);
 					newFrm7.ShowDialog();
+					newFrm7.Dispose();
 				}
 				else if (button2.Focused)
 				{
 					Labtests_menu newFrm9 = new Labtests_menu(CultureID, LogUserId);
 					newFrm9.ShowDialog();
+					newFrm9.Dispose();
 				}
 				else if (button3.Focused)
 				{
 					Warehouse_menu newFrm11 = new Warehouse_menu(CultureID, WhIdentification);
 					newFrm11.ShowDialog();
+					newFrm11.Dispose();
 				}
 				else if (button4.Focused)
 				{
@@ -850,6 +859,7 @@ namespace OIL_PPC
 				{
 					Wastes_menu newFrm14 = new Wastes_menu(CultureID, LogUserId, RemarkWasteMandatory);
 					newFrm14.ShowDialog();
+					newFrm14.Dispose();
 				}
 			}
 		}
