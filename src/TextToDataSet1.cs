@@ -63,7 +63,7 @@ namespace OIL_PPC
 					foreach (string r in rows) 
 					{
 						string[] items = r.TrimEnd('\r').Split(delimiter.ToCharArray());
-						ds.Tables[TableName].Rows.Add((object[]) items);
+						ds.Tables[TableName].Rows.Add(items);
 					}
 			return ds;
 

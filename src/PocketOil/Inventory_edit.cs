@@ -77,7 +77,7 @@ namespace OIL_PPC
 			button1.Text = rm.GetString("ok", culture);
 			button2.Text  = rm.GetString("cancel", culture);
 			label4.Text = rm.GetString("mnozstvo", culture);
-			label5.Text = rm.GetString("inventura", culture);;
+			label5.Text = rm.GetString("inventura", culture);
 		}
 
 		private void textBox1_LostFocus(object sender, EventArgs e)

@@ -155,7 +155,7 @@ public class Labtests_view_info_additive : System.Windows.Forms.Form
             }
             if (e.KeyCode == Keys.Escape)
             {
-                this.button3_Click(button3, null); ;
+                this.button3_Click(button3, null);
             }
         }		
 }

@@ -85,7 +85,7 @@ namespace OIL_PPC
 				foreach(string chunk in chunks)
 				{
 				  string[] values = chunk.TrimEnd('\r').Split(delimiter.ToCharArray()); 
-				  set.Tables[TableName].Rows.Add((object[]) ( values)); 
+				  set.Tables[TableName].Rows.Add(values); 
 				} 
 				return set;
 			}

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using OIL_PPC;
 using System.Resources;
 using System.Globalization;
 using System.IO;

@@ -142,7 +142,7 @@ namespace OIL_PPC
 				foreach (string strTmpRow in strTmp)
 				{
 					strArray = strTmpRow.Split(delimiter.ToCharArray());
-					ds.Tables[TableName].Rows.Add((object[])strArray);
+					ds.Tables[TableName].Rows.Add(strArray);
 				}
 				return ds;
 			}
@@ -707,7 +707,7 @@ namespace OIL_PPC
 				}
 				finally
 				{
-					if (Logon != null) ((IDisposable)Logon).Dispose();
+					Logon.Dispose();
 				}
 				if (!LoginOk)
 				{

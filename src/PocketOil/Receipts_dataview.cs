@@ -147,7 +147,7 @@ namespace OIL_PPC
         {
             if (fi1.Exists)
             {
-				ds = (System.Data.DataSet)TextToDataSet2.Convert(path, "MyNewTable", "\t");
+				ds = TextToDataSet2.Convert(path, "MyNewTable", "\t");
 				dt = ds.Tables;
 				dt[0].Rows.RemoveAt(dt[0].Rows.Count-1);
 				dt[0].DefaultView.AllowNew = false;
@@ -265,7 +265,7 @@ namespace OIL_PPC
 					dt[0].Clear();
 					
 					// перезагружаємо датасет, вивод данних на грід
-					ds = (System.Data.DataSet)TextToDataSet2.Convert(path, "MyNewTable", "\t");
+					ds = TextToDataSet2.Convert(path, "MyNewTable", "\t");
 					dt = ds.Tables;			
 					dt[0].Rows.RemoveAt(dt[0].Rows.Count-1);
 					

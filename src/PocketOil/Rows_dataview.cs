@@ -38,7 +38,7 @@ namespace OIL_PPC
 			sr.Close();
 			foreach (string row in rows)
 			{
-				ds.Tables[TableName].Rows.Add((object[])row.Split(delimiter.ToCharArray()));
+				ds.Tables[TableName].Rows.Add(row.Split(delimiter.ToCharArray()));
 			}
 			return ds;
 		}
