@@ -177,7 +177,7 @@ namespace OIL_PPC
 		private bool ValidateAsInteger(string theString)
 		{
 			bool theResult = false;
-			decimal index = 0;
+			decimal decimalValue = 0;
 			if (theString == null) 
 			{
 				theResult = false;
@@ -186,8 +186,8 @@ namespace OIL_PPC
 			{
 				try
 				{
-					index = Decimal.Parse(theString);
-					if (index < 0)
+					decimalValue = Decimal.Parse(theString);
+					if (decimalValue < 0)
 					{
 						theResult = false;
 					} 

@@ -208,7 +208,7 @@ namespace OIL_PPC
 			this.Name = "Lbplans_rows_dataview";
 			this.Text = "Elretix PocketOil";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Load += new System.EventHandler(this.Form4_Load);
+			this.Load += new System.EventHandler(this.Lbplans_rows_dataview_Load);
 			this.ResumeLayout(false);
 		}
 		#endregion
@@ -220,7 +220,7 @@ namespace OIL_PPC
 			button3.Text = rm.GetString("zobrazit", culture);
 			label2.Text = rm.GetString("pr_ud_mazania", culture);
 		}
-		private void Form4_Load(object sender, System.EventArgs e)
+		private void Lbplans_rows_dataview_Load(object sender, System.EventArgs e)
 		{	
 			
 			FileInfo fi1 = new FileInfo(path);
@@ -302,35 +302,15 @@ namespace OIL_PPC
 			if (this.dataGrid1.CurrentRowIndex  >=0)
 			{
 				DataRow dr = dt["MyNewTable"].Rows[this.dataGrid1.CurrentRowIndex];
-				string file = CultureIDD;
-				string p0 = dr["DATE"].ToString();
-				string p1 = dr["INVENTORY"].ToString();
-				string p2 = dr["DSC"].ToString();
-				string p3 = dr["MM"].ToString();
-				string p4 = dr["MM_DSC"].ToString();
-				string p5 = dr["MC"].ToString();
-				string p6 = dr["LUBR_MC"].ToString();
-				string p7 = dr["LUBR_TP"].ToString();
-				string p8 = dr["LUBR_ID"].ToString();
-				string p9 = dr["LUBR_DSC"].ToString();
-				string p10 = dr["BARCODEMM"].ToString();
-				string p11 = dr["QTT"].ToString();
-				string p12 = dr["MJ"].ToString();
-				string p13 = dr["ADDITID1"].ToString();
-				string p14 = dr["ADDITDSC1"].ToString();
-				string p15 = dr["ADDITQNTY1"].ToString();
-				string p16 = dr["ADDITMU1"].ToString();
-				string p17 = dr["ADDITID2"].ToString();
-				string p18 = dr["ADDITDSC2"].ToString();
-				string p19 = dr["ADDITQNTY2"].ToString();
-				string p20 = dr["ADDITMU2"].ToString();
-				string p21 = dr["WATER"].ToString();
-				string p22 = dr["TIME"].ToString();
-				string p23 = dr["USERID"].ToString();
-				string p24 = dr["REMARK"].ToString();
-				
-
-				Lbplans_rows_view f5 = new Lbplans_rows_view(file, p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11, p12, p13, p14, p15, p16, p17, p18, p19, p20, p21, p22, p23, p24.TrimEnd(new char[] {'\r', '\n'}));
+				Lbplans_rows_view f5 = new Lbplans_rows_view(CultureIDD, dr["DATE"].ToString(),
+					dr["INVENTORY"].ToString(), dr["DSC"].ToString(), dr["MM"].ToString(), dr["MM_DSC"].ToString(),
+					dr["MC"].ToString(), dr["LUBR_MC"].ToString(), dr["LUBR_TP"].ToString(), dr["LUBR_ID"].ToString(),
+					dr["LUBR_DSC"].ToString(), dr["BARCODEMM"].ToString(), dr["QTT"].ToString(), dr["MJ"].ToString(),
+					dr["ADDITID1"].ToString(), dr["ADDITDSC1"].ToString(), dr["ADDITQNTY1"].ToString(),
+					dr["ADDITMU1"].ToString(), dr["ADDITID2"].ToString(), dr["ADDITDSC2"].ToString(),
+					dr["ADDITQNTY2"].ToString(), dr["ADDITMU2"].ToString(), dr["WATER"].ToString(),
+					dr["TIME"].ToString(), dr["USERID"].ToString(),
+					dr["REMARK"].ToString().TrimEnd(new char[] {'\r', '\n'}));
 				f5.ShowDialog();
 				f5.Dispose();
 				dataGrid1.Focus();

@@ -116,7 +116,7 @@ namespace OIL_PPC
 			this.Name = "Receipts_dataview";
 			this.Text = "Elretix PocketOil";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Load += new System.EventHandler(this.Form6_Load);
+			this.Load += new System.EventHandler(this.Receipts_dataview_Load);
 			this.ResumeLayout(false);							
         }
 		
@@ -143,7 +143,7 @@ namespace OIL_PPC
 			label2.Text = rm.GetString("pr_ud_prijmu",culture);
 		}
 
-        private void Form6_Load(object sender, System.EventArgs e)
+        private void Receipts_dataview_Load(object sender, System.EventArgs e)
         {
             if (fi1.Exists)
             {
@@ -178,8 +178,6 @@ namespace OIL_PPC
 			if (dataGrid1.CurrentRowIndex >= 0)
 			{	
 				DataRow row = dt[0].Rows[dataGrid1.CurrentRowIndex];
-				string CultID = CultureIDD;
-				string whid = WhIdentification;
 				string RCDT = row["DATE"].ToString();
 				string RCTM = row["TIME"].ToString();				
 				string RLUBR_TYP = row["LUBR_TP"].ToString();				
@@ -191,10 +189,8 @@ namespace OIL_PPC
 				string RLUBR_QTT = row["QTT"].ToString();				
 				string RCTYPEID = row["RECTYPEID"].ToString();				
 				string RCTYPEDSC = row["RECTYPEDSC"].ToString();
-				char[] MyChar = {'\r','\n'};
-				string MyTag = RCTYPEDSC.TrimEnd(MyChar);				
-				Receipts_view frmT = new Receipts_view(CultID, whid, RCDT, RCTM, RLUBR_TYP, RLUBR_ID,
-									RLUBR_DSC,RLUBR_EAN, RLUBR_ITEM, RLUBR_MJ,RLUBR_QTT, RCTYPEID, MyTag);
+				Receipts_view frmT = new Receipts_view(CultureIDD, WhIdentification, RCDT, RCTM, RLUBR_TYP, RLUBR_ID,
+									RLUBR_DSC,RLUBR_EAN, RLUBR_ITEM, RLUBR_MJ,RLUBR_QTT, RCTYPEID, RCTYPEDSC.TrimEnd('\r','\n'));
 				frmT.ShowDialog();
 				frmT.Dispose();
 				dataGrid1.Focus();
